@@ -1,0 +1,34 @@
+using Dapper;
+using System.Linq;
+using System.Data.SqlClient;
+
+namespace CorrieriLibCOM.Dinamico
+{
+    /// <summary>
+    /// One row of the ISO country table [T0_NazioniISO]: code, name, numeric and alpha-3 forms.
+    /// </summary>
+    public class T0NazioniISO
+    {
+        public string CodNazione { get; set; }
+        public string NomeNazione { get; set; }
+        public string Numerico { get; set; }
+        public string Alpha3 { get; set; }
+        public short Tipo { get; set; }
+        /// <summary>
+        /// Returns a single instance, never null; with an empty table every member is null or 0.
+        /// </summary>
+        public static T0NazioniISO ElencoNazioni(string connectionString)
+        {
+            using (var connection = new SqlConnection(connectionString))
+            {
+                string query = "SELECT * FROM [T0_NazioniISO]";
+                var result = connection.Query<T0NazioniISO>(query).FirstOrDefault();
+                if (result == null)
+                {
+                    result = new T0NazioniISO();
+                }
+                return result;
+            }
+        }
+    }
+}
