@@ -48,7 +48,7 @@ namespace CorrieriCOM
                         retainedFileCountLimit: 31)
                     .CreateLogger();
 
-                var api = new UpsApi(apiKey, apiSecret, accountNumber, "https://onlinetools.ups.com");
+                var api = new UpsApi(apiKey, apiSecret, accountNumber, Environment.GetEnvironmentVariable("UPS_BASE_URL") ?? "https://onlinetools.ups.com");
 
                 // Order matters: token first, then request build, send and label export.
                 api.Oauth().GetAwaiter().GetResult();

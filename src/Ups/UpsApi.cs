@@ -52,12 +52,12 @@ namespace CorrieriLibCOM.Ups
         public string AccessToken { get; set; }
 
         /// <summary>
-        /// The token request always goes to a fixed host, and BaseUrl affects only the shipment
-        /// call. InvioSpedizione sends whatever AccessToken holds, so this must be awaited first.
+        /// The token request goes to BaseUrl, like the shipment call. InvioSpedizione sends
+        /// whatever AccessToken holds, so this must be awaited first.
         /// </summary>
         public async Task Oauth()
         {
-            string url = "https://onlinetools.ups.com/security/v1/oauth/token";
+            string url = Estensioni.UrlCombine(BaseUrl, "/security/v1/oauth/token");
 
             using (HttpClient client = new HttpClient())
             {
@@ -73,8 +73,8 @@ namespace CorrieriLibCOM.Ups
                     });
                     request.Content = formData;
 
-                    var response1 = await client.SendAsync(request);
-                    var response = await response1.Content.ReadAsStringAsync();
+                    var response1 = await client.SendAsync(request).ConfigureAwait(false);
+                    var response = await response1.Content.ReadAsStringAsync().ConfigureAwait(false);
                     TokenResponse tokenResponse = JsonConvert.DeserializeObject<TokenResponse>(response);
                     // If the body carries errors, they are only written to the console and
                     // AccessToken keeps its previous value, which is null on a new instance.
@@ -112,8 +112,8 @@ namespace CorrieriLibCOM.Ups
                     var content = new StringContent(json, Encoding.UTF8, "application/json");
                     request.Content = content;
 
-                    var response = await client.SendAsync(request);
-                    string jsonString = await response.Content.ReadAsStringAsync();
+                    var response = await client.SendAsync(request).ConfigureAwait(false);
+                    string jsonString = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
                     // The body is parsed before the status is checked, so any response must be
                     // valid JSON or deserialization fails first.
@@ -152,12 +152,15 @@ namespace CorrieriLibCOM.Ups
         {
             // idDoc must be a GUID string, otherwise this throws before any data is read.
             Guid _idDoc = new Guid(idDoc);
+            Log.Information("Ordine {id}", idDoc);
             T2Documenti _dati = T2Documenti.Leggi(_idDoc, connectionString);
             T0Anagrafica _anag = T0Anagrafica.Leggi(_dati.Idanag, connectionString);
+            Log.Information("Vettore {Vettore}", _dati.Idanag);
             // The site starts as a new empty instance rather than null when the document has none,
             // so every "_cant?.X ?? _anag.Y" below falls back to the customer only if that field
             // is null on the empty instance.
             TP01Cantieri _cant = new TP01Cantieri(); if (_dati.IdCantiere.HasValue) _cant = TP01Cantieri.Leggi(_dati.IdCantiere.Value, connectionString);
+            Log.Information("Destinazione {Dest}, idCantiere {idCantiere}", _dati.IdCantiere, _cant.IdCantiere);
             // Contacts are read by customer id, not by site. The phone number falls back to the
             // customer's own number only when this is null or has no first phone number.
             T0AnagraficaContatti _cont = T0AnagraficaContatti.Leggi(_dati.Idanag, connectionString);
@@ -451,6 +454,22 @@ namespace CorrieriLibCOM.Ups.Model
         public ShipmentRequest ShipmentRequest { get; set; }
     }
 
+    public class ShipmentRequest
+    {
+        public Request Request { get; set; }
+        public Shipment Shipment { get; set; }
+        public LabelSpecification LabelSpecification { get; set; }
+    }
+
+    /// <summary>
+    /// Risposta del token OAuth: i nomi in minuscolo sono le chiavi del JSON.
+    /// </summary>
+    public class TokenResponse
+    {
+        public string access_token { get; set; }
+        public ErrorResponse response { get; set; }
+    }
+
     public class UPSSecurity
     {
         public UsernameToken UsernameToken { get; set; }
@@ -487,6 +506,63 @@ namespace CorrieriLibCOM.Ups.Model
         public Packageresult[] PackageResults { get; set; }
     }    
     #region PEZZI PER RICHIESTA
+    public class Shipment
+    {
+        public string Description { get; set; }
+        public Shipper Shipper { get; set; }
+        public ReferenceNumbers[] ReferenceNumber { get; set; }
+        public ShipTo ShipTo { get; set; }
+        public ShipFrom ShipFrom { get; set; }
+        public PaymentInformation PaymentInformation { get; set; }
+        public Service Service { get; set; }
+        public Package[] Package { get; set; }
+    }
+
+    public class Shipper
+    {
+        public string Name { get; set; }
+        public string AttentionName { get; set; }
+        public string TaxIdentificationNumber { get; set; }
+        public Phone Phone { get; set; }
+        public string ShipperNumber { get; set; }
+        public string FaxNumber { get; set; }
+        public Address Address { get; set; }
+    }
+
+    public class ShipTo
+    {
+        public string Name { get; set; }
+        public string AttentionName { get; set; }
+        public Phone Phone { get; set; }
+        public Address Address { get; set; }
+        public string Residential { get; set; }
+    }
+
+    public class ShipFrom
+    {
+        public string Name { get; set; }
+        public string AttentionName { get; set; }
+        public Phone Phone { get; set; }
+        public string FaxNumber { get; set; }
+        public Address Address { get; set; }
+    }
+
+    public class Address
+    {
+        public string AddressLine { get; set; }
+        public string City { get; set; }
+        public string StateProvinceCode { get; set; }
+        public string PostalCode { get; set; }
+        public string CountryCode { get; set; }
+    }
+
+    public class Package
+    {
+        public string Description { get; set; }
+        public Packaging Packaging { get; set; }
+        public PackageWeight PackageWeight { get; set; }
+    }
+
     public class ReferenceNumbers
     {
         public string Value { get; set; }
