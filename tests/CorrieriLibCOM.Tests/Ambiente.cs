@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using CorrieriLibCOM.Ups.Model;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +22,30 @@ namespace CorrieriLibCOM.Tests
         public static string UpsBaseUrl =>
             Environment.GetEnvironmentVariable("UPS_BASE_URL") ?? "http://127.0.0.1:18080";
 
+        /// <summary>Una richiesta di spedizione con due colli, con quello che UPS vuole.</summary>
+        public static ShipmentRequestRoot RichiestaConDueColli()
+        {
+            var packaging = new Packaging { Code = "02", Description = "Customer Supplied Package" };
+            var kg = new UnitOfMeasurement { Code = "KGS", Description = "Chilogrammi" };
+            return new ShipmentRequestRoot
+            {
+                ShipmentRequest = new ShipmentRequest
+                {
+                    Shipment = new Shipment
+                    {
+                        Shipper = new Shipper { ShipperNumber = "A1B2C3" },
+                        ShipTo = new ShipTo { Address = new Address { CountryCode = "IT" } },
+                        Service = new Service { Code = "07", Description = "Express" },
+                        Package = new[]
+                        {
+                            new Package { Packaging = packaging, PackageWeight = new PackageWeight { UnitOfMeasurement = kg, Weight = "2.50" } },
+                            new Package { Packaging = packaging, PackageWeight = new PackageWeight { UnitOfMeasurement = kg, Weight = "2.50" } }
+                        }
+                    }
+                }
+            };
+        }
+
         /// <summary>Esegue l'azione su un thread STA, come fa il gestionale, e ne rilancia gli errori.</summary>
         public static void InSta(Action azione)
         {
@@ -30,9 +55,10 @@ namespace CorrieriLibCOM.Tests
                 try { azione(); }
                 catch (Exception e) { errore = e; }
             });
+            thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "Il thread non è terminato in tempo");
+            Assert.True(thread.Join(TimeSpan.FromSeconds(30)), "Il thread non è terminato in tempo");
             if (errore != null)
                 throw new Exception(errore.Message, errore);
         }

@@ -7,22 +7,6 @@ namespace CorrieriLibCOM.Tests
 {
     public class FrmDatiAggiuntiviTests
     {
-        private static ShipmentRequestRoot RichiestaConDueColli()
-        {
-            var packaging = new Packaging { Code = "02", Description = "Customer Supplied Package" };
-            return new ShipmentRequestRoot
-            {
-                ShipmentRequest = new ShipmentRequest
-                {
-                    Shipment = new Shipment
-                    {
-                        Service = new Service { Code = "07", Description = "Express" },
-                        Package = new[] { new Package { Packaging = packaging }, new Package { Packaging = packaging } }
-                    }
-                }
-            };
-        }
-
         private static DialogResult Mostra(ShipmentRequestRoot richiesta, string pulsante)
         {
             DialogResult esito = DialogResult.None;
@@ -40,7 +24,7 @@ namespace CorrieriLibCOM.Tests
         [Fact]
         public void Conferma_ImpostaServizioEPackagingDiOgniCollo()
         {
-            var richiesta = RichiestaConDueColli();
+            var richiesta = Ambiente.RichiestaConDueColli();
 
             Assert.Equal(DialogResult.OK, Mostra(richiesta, "btnConferma"));
 
@@ -52,7 +36,7 @@ namespace CorrieriLibCOM.Tests
         [Fact]
         public void Annulla_LasciaLaRichiestaComEra()
         {
-            var richiesta = RichiestaConDueColli();
+            var richiesta = Ambiente.RichiestaConDueColli();
 
             Assert.Equal(DialogResult.Cancel, Mostra(richiesta, "btnAnnulla"));
 
