@@ -3,8 +3,8 @@ namespace CorrieriLibCOM
     public static class Estensioni
     {
         /// <summary>
-        /// Unisce l'URL di base e il percorso con una sola '/' tra i due; l'eventuale query
-        /// string del percorso resta com'è.
+        /// Joins the base URL and the path with exactly one '/' between them; a query string in
+        /// the path is kept as it is.
         /// </summary>
         public static string UrlCombine(string baseUrl, string percorso)
         {

@@ -462,7 +462,7 @@ namespace CorrieriLibCOM.Ups.Model
     }
 
     /// <summary>
-    /// Risposta del token OAuth: i nomi in minuscolo sono le chiavi del JSON.
+    /// The token reply. The lower-case names are the JSON keys and must stay as they are.
     /// </summary>
     public class TokenResponse
     {
