@@ -3,7 +3,7 @@
 // arrivano, a un database SQLite in memoria condiviso da tutte le connessioni. Parla quanto
 // basta a System.Data.SqlClient: PRELOGIN senza cifratura, LOGIN7, SQLBatch e RPC
 // sp_executesql; i risultati tornano come COLMETADATA, ROW e DONE, gli errori come ERROR.
-// I uniqueidentifier sono salvati come testo minuscolo ("d"), così un parametro Guid trova
+// Gli uniqueidentifier sono salvati come testo minuscolo ("d"), così un parametro Guid trova
 // la riga salvata con lo stesso id.
 using System.Globalization;
 using System.Net;
