@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
-# Comando di avvio: compila l'esempio e gli stand-in, avvia lo stand-in di SQL Server con lo
-# schema e i dati di esempio e quello dell'API UPS, esegue l'esempio sul documento di esempio
-# sul display corrente (la maschera si apre; Conferma prenota la spedizione), stampa il
-# risultato e ferma gli stand-in.
+# Comando di avvio: compila l'esempio, installa i pacchetti Debian che servono (se mancano),
+# compila gli stand-in, avvia lo stand-in di SQL Server con lo schema e i dati di esempio e
+# quello dell'API UPS, esegue l'esempio sul documento di esempio sul display corrente (la
+# maschera si apre; Conferma prenota la spedizione), stampa il risultato e ferma gli stand-in.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 

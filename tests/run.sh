@@ -1,14 +1,8 @@
 #!/usr/bin/env bash
-# Comando di prova: installa i pacchetti Debian che servono (se mancano), compila tutto,
-# avvia i due stand-in di stubs/ ed esegue i test sotto Mono, con Xvfb per la maschera.
+# Comando di prova: compila tutto, installa i pacchetti Debian che servono (se mancano) e
+# avvia i due stand-in con stubs/avvia.sh, ed esegue i test sotto Mono, con Xvfb per la maschera.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-
-pacchetti="mono-devel libmono-system-windows-forms4.0-cil xvfb xauth"
-if ! dpkg -s $pacchetti >/dev/null 2>&1; then
-    apt-get update -q
-    DEBIAN_FRONTEND=noninteractive apt-get install -y -q $pacchetti
-fi
 
 dotnet build tests/CorrieriLibCOM.Tests
 
