@@ -36,8 +36,9 @@ namespace CorrieriCOM
                 //LOG FILE CONFIGURATION//
                 string percorsoLog = @"C:\Dinamico\log\ups test.txt";
 
-                // Replaces the global logger on every call. Files roll daily, are capped at 1 GiB
-                // each (1073741824 bytes) and the last 31 are kept.
+                // Replaces the global logger on every call, closing the previous one first. Files
+                // roll daily, are capped at 1 GiB each (1073741824 bytes) and the last 31 are kept.
+                Log.CloseAndFlush();
                 Log.Logger = new LoggerConfiguration()
                     .WriteTo.File(
                         percorsoLog,

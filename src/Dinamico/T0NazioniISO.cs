@@ -1,4 +1,5 @@
 using Dapper;
+using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 
@@ -15,17 +16,17 @@ namespace CorrieriLibCOM.Dinamico
         public string Alpha3 { get; set; }
         public short Tipo { get; set; }
         /// <summary>
-        /// Returns a single instance, never null; with an empty table every member is null or 0.
+        /// Returns every country in the table, never null; with an empty table the list is empty.
         /// </summary>
-        public static T0NazioniISO ElencoNazioni(string connectionString)
+        public static List<T0NazioniISO> ElencoNazioni(string connectionString)
         {
             using (var connection = new SqlConnection(connectionString))
             {
                 string query = "SELECT * FROM [T0_NazioniISO]";
-                var result = connection.Query<T0NazioniISO>(query).FirstOrDefault();
+                var result = connection.Query<T0NazioniISO>(query).ToList();
                 if (result == null)
                 {
-                    result = new T0NazioniISO();
+                    result = new List<T0NazioniISO>();
                 }
                 return result;
             }

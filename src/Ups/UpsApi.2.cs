@@ -76,7 +76,7 @@ namespace CorrieriLibCOM.Ups
             Package pack = new Package1()
             {
                 PackageTypeCode = "02",
-                WeightValue = ordine.PesoTotale.ToString(),
+                WeightValue = Convert.ToString(ordine.PesoTotale, System.Globalization.CultureInfo.InvariantCulture),
                 WeightUnit = "KGS"
             };
             //INIZIO CREAZIONE OBJ JSON
@@ -141,7 +141,7 @@ namespace CorrieriLibCOM.Ups
             {
                 LabelImageFormat = new LabelImageFormat()
                 {
-                    Code = "PDF"
+                    Code = "PNG"
                 }
             };
             richiesta.Shipment = spedizione;
@@ -174,6 +174,8 @@ namespace CorrieriLibCOM.Ups
 
                 var response = await client.PostAsync(url, content);
                 string jsonRisultato = await response.Content.ReadAsStringAsync();
+                if (!response.IsSuccessStatusCode)
+                    throw new Exception($"UPS API Error: {response.StatusCode} - {jsonRisultato}");
 
                 return JsonConvert.DeserializeObject<ShipmentresponseRoot>(jsonRisultato);
             }
@@ -197,7 +199,7 @@ namespace CorrieriLibCOM.Ups
             {
                 // 1. Crea un nome file unico usando il tracking number (es: Etichetta_1Z12345.png)
                 string trackingNumber = risposta.ShipmentResponse.ShipmentResults.ShipmentIdentificationNumber;
-                // Saved with a .png extension whatever format the label request asked for.
+                // Saved with a .png extension, the format the label request asks for.
                 string percorsoCompleto = string.Format(@"C:\Dinamico\UPS\Etichetta_{0}.png", trackingNumber);
 
                 // Crea la cartella se non esiste

@@ -115,14 +115,13 @@ namespace CorrieriLibCOM.Ups
                     var response = await client.SendAsync(request).ConfigureAwait(false);
                     string jsonString = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-                    // The body is parsed before the status is checked, so any response must be
-                    // valid JSON or deserialization fails first.
-                    var parsed = JsonConvert.DeserializeObject<ShipmentresponseRoot>(jsonString);
-                
-                // A non-success status throws with the raw body. A success status whose body still
-                // lists errors is logged, and the parsed object is returned to the caller.
+                // A non-success status throws with the raw body before it is parsed. A success
+                // status whose body still lists errors is logged, and the parsed object is
+                // returned to the caller.
                 if (!response.IsSuccessStatusCode)
                     throw new Exception($"UPS API Error: {response.StatusCode} - {jsonString}");
+
+                    var parsed = JsonConvert.DeserializeObject<ShipmentresponseRoot>(jsonString);
 
                 if (parsed.response != null && parsed.response.errors != null)
                     {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CorrieriLibCOM.Dinamico;
 using Xunit;
 
@@ -87,16 +88,19 @@ namespace CorrieriLibCOM.Tests
         }
 
         [Fact]
-        public void T0NazioniISO_LeggeLaNazione()
+        public void T0NazioniISO_ElencaTutteLeNazioni()
         {
             Dati.Esegui("INSERT INTO [T0_NazioniISO] (CodNazione, NomeNazione, Numerico, Alpha3, Tipo) VALUES (@cod, @nome, @num, @alpha3, @tipo)",
-                        new { cod = "IT", nome = "Italia", num = "380", alpha3 = "ITA", tipo = (short)1 });
+                        new[] { new { cod = "IT", nome = "Italia", num = "380", alpha3 = "ITA", tipo = (short)1 },
+                                new { cod = "FR", nome = "Francia", num = "250", alpha3 = "FRA", tipo = (short)1 } });
 
-            var nazione = T0NazioniISO.ElencoNazioni(Cs);
+            var nazioni = T0NazioniISO.ElencoNazioni(Cs);
 
-            Assert.Equal("IT", nazione.CodNazione);
-            Assert.Equal("ITA", nazione.Alpha3);
-            Assert.Equal((short)1, nazione.Tipo);
+            Assert.Equal(2, nazioni.Count);
+            var italia = nazioni.Single(n => n.CodNazione == "IT");
+            Assert.Equal("ITA", italia.Alpha3);
+            Assert.Equal((short)1, italia.Tipo);
+            Assert.Equal("FRA", nazioni.Single(n => n.CodNazione == "FR").Alpha3);
         }
     }
 }
