@@ -24,10 +24,6 @@ namespace CorrieriLibCOM.Dinamico
             {
                 string query = "SELECT * FROM [T0_NazioniISO]";
                 var result = connection.Query<T0NazioniISO>(query).ToList();
-                if (result == null)
-                {
-                    result = new List<T0NazioniISO>();
-                }
                 return result;
             }
         }
