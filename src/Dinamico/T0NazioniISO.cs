@@ -23,8 +23,7 @@ namespace CorrieriLibCOM.Dinamico
             using (var connection = new SqlConnection(connectionString))
             {
                 string query = "SELECT * FROM [T0_NazioniISO]";
-                var result = connection.Query<T0NazioniISO>(query).ToList();
-                return result;
+                return connection.Query<T0NazioniISO>(query).ToList();
             }
         }
     }
