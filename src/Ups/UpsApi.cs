@@ -73,9 +73,9 @@ namespace CorrieriLibCOM.Ups
                     });
                     request.Content = formData;
 
-                    var response1 = await client.SendAsync(request).ConfigureAwait(false);
-                    var response = await response1.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    TokenResponse tokenResponse = JsonConvert.DeserializeObject<TokenResponse>(response);
+                    var response = await client.SendAsync(request).ConfigureAwait(false);
+                    var jsonString = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                    TokenResponse tokenResponse = JsonConvert.DeserializeObject<TokenResponse>(jsonString);
                     // If the body carries errors, they are only written to the console and
                     // AccessToken keeps its previous value, which is null on a new instance.
                     if (tokenResponse.response != null && tokenResponse.response.errors != null)
