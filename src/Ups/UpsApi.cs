@@ -140,7 +140,7 @@ namespace CorrieriLibCOM.Ups
         }
         #endregion Spedizione
 
-        // Preparazione dati per création richiesta
+        // Preparazione dati per creazione richiesta
         private HashSet<string> paesiUE = new HashSet<string>
 {
     "AT", "BE", "BG", "CY", "CZ", "DE", "DK", "EE", "ES", "FI", "FR", "GR",
